@@ -13,6 +13,7 @@ namespace KactusDiscovery
         {
             var factory = new ChannelFactory<T>(new NetTcpBinding(SecurityMode.None),
                 new EndpointAddress("net.tcp://" + valueA + ":" + valueB + "/" + typeof(T).Name));
+            KnownTypesBehavior.Aplicar(factory.Endpoint);
             Channel = factory.CreateChannel();
         }
     }

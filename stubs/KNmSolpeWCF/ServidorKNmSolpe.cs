@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.ServiceModel;
 using System.Threading;
+using KactusDiscovery;
 using KNmSolpeBD.ServiceReference;
 namespace KNmSolpeWCF
 {
@@ -21,8 +22,8 @@ namespace KNmSolpeWCF
         public static ServiceHost Abrir(int puerto)
         {
             var host = new ServiceHost(typeof(ServidorKNmSolpe));
-            host.AddServiceEndpoint(typeof(IKNmSolpeWCF), new NetTcpBinding(SecurityMode.None),
-                "net.tcp://localhost:" + puerto + "/" + typeof(IKNmSolpeWCF).Name);
+            KnownTypesBehavior.Aplicar(host.AddServiceEndpoint(typeof(IKNmSolpeWCF), new NetTcpBinding(SecurityMode.None),
+                "net.tcp://localhost:" + puerto + "/" + typeof(IKNmSolpeWCF).Name));
             host.Open();
             return host;
         }
