@@ -10,7 +10,7 @@ using KactusDiscovery;
 using KNmSolpeBD.ServiceReference;
 namespace KNmSolpeWCF
 {
-    [ServiceBehavior(InstanceContextMode = InstanceContextMode.PerSession)]
+    [ServiceBehavior(InstanceContextMode = InstanceContextMode.PerSession, IncludeExceptionDetailInFaults = true)]
     public class ServidorKNmSolpe : IKNmSolpeWCF
     {
         private bool logueado;
