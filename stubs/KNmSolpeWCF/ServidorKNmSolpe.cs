@@ -10,6 +10,7 @@ using KactusDiscovery;
 using KNmSolpeBD.ServiceReference;
 namespace KNmSolpeWCF
 {
+    // Mono hands a FaultException's own text to the client only with the exception detail on.
     [ServiceBehavior(InstanceContextMode = InstanceContextMode.PerSession, IncludeExceptionDetailInFaults = true)]
     public class ServidorKNmSolpe : IKNmSolpeWCF
     {
