@@ -35,9 +35,9 @@ namespace KNmSolpeBD.Tests
             host.Abort();
         }
 
-        private void Login(string usuario = "usuario")
+        private void Login()
         {
-            Assert.Equal(0, componente.ProgramLogin(new object[] { usuario }, out object datos, out string error));
+            Assert.Equal(0, componente.ProgramLogin(new object[] { "usuario" }, out object datos, out string error));
         }
 
         /// <summary>
