@@ -63,9 +63,9 @@ namespace KNmSolpeWCF
         public int ProgramLogin(object[] pDataIN, out object[] pDataOUT, out string pStError)
         {
             Console.WriteLine("ProgramLogin " + Texto(pDataIN));
-            pDataOUT = new object[0];
             if (pDataIN == null || pDataIN.Length == 0 || string.IsNullOrEmpty(Convert.ToString(pDataIN[0])))
             {
+                pDataOUT = new object[0];
                 pStError = "Usuario no valido";
                 return 1;
             }
