@@ -28,7 +28,8 @@ namespace KNmSolpeBD
 
         /// <summary>
         /// Holds the only channel. It is replaced on every Set_Appserver call and on every
-        /// reconnect, and Dispose closes whichever one is current.
+        /// reconnect, which aborts the one it replaces, and Dispose closes whichever one is
+        /// current.
         /// </summary>
         private ServiceReference.IKNmSolpeWCF com = null;
         private object g_data_in;
@@ -68,6 +69,8 @@ namespace KNmSolpeBD
             // drops.
             g_valueA = valueA;
             g_valueB = valueB;
+            if (com != null)
+                ((IClientChannel)com).Abort();
             com = new ServiceWrapper<ServiceReference.IKNmSolpeWCF>(valueA, valueB).Channel;
         }
 
@@ -191,8 +194,8 @@ namespace KNmSolpeBD
 
         #region (DISPOSE)
         /// <summary>
-        /// The channel is closed only on Dispose. A component that is never disposed leaves the
-        /// session open.
+        /// The current channel is closed only on Dispose. A component that is never disposed leaves
+        /// the session open.
         /// </summary>
         public void Dispose()
         {
