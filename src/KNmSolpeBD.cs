@@ -35,8 +35,8 @@ namespace KNmSolpeBD
         private object g_data_in;
         private object g_data_out;
         private string g_Txterror;
-        private string g_valueA;
-        private string g_valueB;
+        private string g_servidor;
+        private string g_puerto;
         /// <summary>
         /// Text sent to the client when a call fails for communication or timeout reasons and is
         /// not retried. It is appended to the exception type name.
@@ -55,7 +55,7 @@ namespace KNmSolpeBD
         {
             // Set_Appserver is called with the values it stored itself, so a fresh channel
             // replaces the broken one in com.
-            Set_Appserver(g_valueA, g_valueB);
+            Set_Appserver(g_servidor, g_puerto);
             // A return of 1 from ProgramLogin means the login was refused, and its error text
             // becomes the COM error. ProgramLogin returns 0 when it hits a communication error or
             // timeout, so that case does not throw here and the retried call runs on the new
@@ -67,8 +67,8 @@ namespace KNmSolpeBD
         {
             // Kept so that InicializaServer can rebuild the same endpoint after the connection
             // drops.
-            g_valueA = valueA;
-            g_valueB = valueB;
+            g_servidor = valueA;
+            g_puerto = valueB;
             if (com != null)
                 ((IClientChannel)com).Abort();
             com = new ServiceWrapper<ServiceReference.IKNmSolpeWCF>(valueA, valueB).Channel;
