@@ -112,7 +112,7 @@ namespace KNmSolpeBD
             object[] arreglo;
             // A non-array value, such as a single string, is wrapped into a one-element array,
             // because the contract only accepts object[].
-            if (Params is object[] && !(Params is System.DBNull)) arreglo = (object[])Params; else
+            if (Params is object[]) arreglo = (object[])Params; else
             { arreglo = new object[1]; arreglo[0] = Params; }
             try
             {
