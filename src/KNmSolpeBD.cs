@@ -306,10 +306,7 @@ namespace KNmSolpeBD
         {
             try
             {
-                Object[] arreglo;
-                arreglo = (Object[])pDataIN;
-                int codigo = com.GenerarRMT(arreglo);
-                return codigo;
+                return com.GenerarRMT((Object[])pDataIN);
             }
             catch (FaultException Ex) { throw new COMException(Ex.Message); }
             catch (System.ServiceModel.CommunicationException Ex)
@@ -323,9 +320,7 @@ namespace KNmSolpeBD
         {
             try
             {
-                Object[] arreglo;
-                arreglo = (Object[])pDataIN;
-                com.AsignaEmpresa(arreglo);
+                com.AsignaEmpresa((Object[])pDataIN);
             }
             catch (FaultException Ex) { throw new COMException(Ex.Message); }
             catch (System.ServiceModel.CommunicationException Ex)
